@@ -1,0 +1,69 @@
+using Avalonia;
+using Avalonia.Collections;
+using Avalonia.Controls;
+using Avalonia.Input;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml;
+
+namespace EduControl.Views.Controls;
+
+public class SunPanelsControl : FunctionControl
+{
+    internal Panel Panel;
+    internal Border ChangeOrientationItem;
+    internal Border DeleteItem;
+    internal Border LeftBindingCreator1;
+    internal Border RightBindingCreator1;
+    internal Border Border;
+    internal TextBlock Capture;
+
+    public SunPanelsControl()
+    {
+        InitializeComponent();
+        // This must run after InitializeComponent, because the binding points are looked up by
+        // name in the loaded XAML. Each side has exactly one point.
+        LeftLineBindings = new AvaloniaList<BindingItem>() { new BindingItem(this.Find<Border>("LeftBindingCreator1"), this) };
+        RightLineBindings = new AvaloniaList<BindingItem>()
+            { new BindingItem(this.Find<Border>("RightBindingCreator1"), this) };
+    }
+    
+    /// <summary>
+    /// In vertical orientation the left point moves to the top edge and the right point to the
+    /// bottom edge. Any other orientation value leaves the alignments unchanged.
+    /// </summary>
+    public override void ChangeOrientationBindingItems()
+    {
+        if (orientation == Orientation.Horizontal)
+        {
+            this.Find<Border>("LeftBindingCreator1").HorizontalAlignment = HorizontalAlignment.Left;
+            this.Find<Border>("LeftBindingCreator1").VerticalAlignment = VerticalAlignment.Center;
+            this.Find<Border>("RightBindingCreator1").HorizontalAlignment = HorizontalAlignment.Right;
+            this.Find<Border>("RightBindingCreator1").VerticalAlignment = VerticalAlignment.Center;
+        }
+        else if (orientation == Orientation.Vertical)
+        {
+            this.Find<Border>("LeftBindingCreator1").HorizontalAlignment = HorizontalAlignment.Center;
+            this.Find<Border>("LeftBindingCreator1").VerticalAlignment = VerticalAlignment.Top;
+            this.Find<Border>("RightBindingCreator1").HorizontalAlignment = HorizontalAlignment.Center;
+            this.Find<Border>("RightBindingCreator1").VerticalAlignment = VerticalAlignment.Bottom;
+        }
+    }
+    /// <summary>
+    /// Without a name scope, every field stays null.
+    /// </summary>
+    public void InitializeComponent(bool loadXaml = true)
+    {
+        if (loadXaml)
+        {
+            AvaloniaXamlLoader.Load(this);
+
+        }
+        Panel = this.FindNameScope()?.Find<Panel>("Panel");
+        ChangeOrientationItem = this.FindNameScope()?.Find<Border>("ChangeOrientationItem");
+        DeleteItem = this.FindNameScope()?.Find<Border>("DeleteItem");
+        LeftBindingCreator1 = this.FindNameScope()?.Find<Border>("LeftBindingCreator1");
+        RightBindingCreator1 = this.FindNameScope()?.Find<Border>("RightBindingCreator1");
+        Border = this.FindNameScope()?.Find<Border>("Border");
+        Capture = this.FindNameScope()?.Find<TextBlock>("Capture");
+    }
+}
