@@ -4,7 +4,6 @@ using Avalonia.Input.Platform;
 using Avalonia.Threading;
 using EduControl.DataModel;
 using EduControl.Localization;
-using EduControl.Models.LineControls;
 using EduControl.Services;
 using EduControl.Views;
 using EduControl.Views.Controls.LineControls;

@@ -14,7 +14,6 @@ using System.Reactive;
 using EduControl.Models;
 using EduControl.Views;
 using Avalonia.Threading;
-using EduControl.Helpers;
 using Avalonia.Interactivity;
 using Avalonia.Media;
 using Material.Icons;
@@ -151,7 +150,7 @@ namespace EduControl.ViewModels {
             set => this.RaiseAndSetIfChanged(ref _project, value);
 
         }
-        public void abc()
+        public void UpdateProject()
         {
             openProject.Add(project);
 

@@ -11,12 +11,8 @@ using EduControl.ViewModels;
 
 namespace EduControl.Views
 {
-    public class ChangePasswordModelWindow : ReactiveWindow<ChangePasswordViewModel>
+    public partial class ChangePasswordModelWindow : ReactiveWindow<ChangePasswordViewModel>
     {
-        internal StackPanel PasswordPanel;
-        internal Button EnterPassword;
-        internal StackPanel ChangePassword;
-        internal StackPanel SetName;
 
         public ChangePasswordModelWindow()
         {
@@ -30,25 +26,6 @@ namespace EduControl.Views
         private void Button_PointerPressed(object? sender, PointerPressedEventArgs e)
         {
 
-        }
-        /// <summary>
-        /// Control lookups rely on field names matching the XAML Name attributes.
-        /// </summary>
-        public void InitializeComponent(bool loadXaml = true, bool attachDevTools = true)
-        {
-            if (loadXaml)
-            {
-                AvaloniaXamlLoader.Load(this);
-            }
-            if (attachDevTools)
-            {
-                this.AttachDevTools();
-            }
-
-            PasswordPanel = this.FindControl<StackPanel>(nameof(PasswordPanel))!;
-            EnterPassword = this.FindControl<Button>(nameof(EnterPassword))!;
-            ChangePassword = this.FindControl<StackPanel>(nameof(ChangePassword))!;
-            SetName = this.FindControl<StackPanel>(nameof(SetName))!;
         }
     }
 }

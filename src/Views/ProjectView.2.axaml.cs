@@ -18,48 +18,6 @@ namespace EduControl.Views;
 
 public partial class ProjectView : UserControl
 {
-    public void InitializeComponent(bool loadXaml = true)
-    {
-        if (loadXaml) AvaloniaXamlLoader.Load(this);
-        TopPanel = this.FindNameScope()?.Find<Panel>("TopPanel");
-        SXE_logo = this.FindNameScope()?.Find<Image>("SXE_logo");
-        FilePanel = this.FindNameScope()?.Find<StackPanel>("FilePanel");
-        SpacesPanel = this.FindNameScope()?.Find<ToggleSpacePanel>("SpacesPanel");
-        StopButton = this.FindNameScope()?.Find<Button>("StopButton");
-        ThemeIcon = this.FindNameScope()?.Find<MaterialIcon>("ThemeIcon");
-        ClearButton = this.FindNameScope()?.Find<Button>("ClearButton");
-        PhotoButton = this.FindNameScope()?.Find<ToggleButton>("PhotoButton");
-        Slides = this.FindNameScope()?.Find<Carousel>("Slides");
-        PhotoPanel = this.FindNameScope()?.Find<SplitView>("PhotoPanel");
-        DeletePhotosButton = this.FindNameScope()?.Find<Button>("DeletePhotosButton");
-        SavePhotosButton = this.FindNameScope()?.Find<Button>("SavePhotosButton");
-        List = this.FindNameScope()?.Find<ListBox>("List");
-        ControlPanel = this.FindNameScope()?.Find<SplitView>("ControlPanel");
-        scrollViewer = this.FindNameScope()?.Find<ScrollViewer>("scrollViewer");
-        SystemButton = this.FindNameScope()?.Find<ToggleButton>("SystemButton");
-        SystemButtonMore = this.FindNameScope()?.Find<MaterialIcon>("SystemButtonMore");
-        SystemButtonLess = this.FindNameScope()?.Find<MaterialIcon>("SystemButtonLess");
-        SystemControlsPanel = this.FindNameScope()?.Find<StackPanel>("SystemControlsPanel");
-        StartControl = this.FindNameScope()?.Find<StartControl>("StartControl");
-        IfElseControl = this.FindNameScope()?.Find<IfElseControl>("IfElseControl");
-        WhileControl = this.FindNameScope()?.Find<WhileControl>("WhileControl");
-        SunButton = this.FindNameScope()?.Find<ToggleButton>("SunButton");
-        SunButtonMore = this.FindNameScope()?.Find<MaterialIcon>("SunButtonMore");
-        SunButtonLess = this.FindNameScope()?.Find<MaterialIcon>("SunButtonLess");
-        SunControlsPanel = this.FindNameScope()?.Find<StackPanel>("SunControlsPanel");
-        Open = this.FindNameScope()?.Find<SunPanelsOpenControl>("Open");
-        Close = this.FindNameScope()?.Find<SunPanelsCloseControl>("Close");
-        Get = this.FindNameScope()?.Find<SunPanelsGetControl>("Get");
-        IsConnect = this.FindNameScope()?.Find<SunPanelsIsConnectControl>("IsConnect");
-        CameraButton = this.FindNameScope()?.Find<ToggleButton>("CameraButton");
-        CameraButtonMore = this.FindNameScope()?.Find<MaterialIcon>("CameraButtonMore");
-        CameraButtonLess = this.FindNameScope()?.Find<MaterialIcon>("CameraButtonLess");
-        CameraControlsPanel = this.FindNameScope()?.Find<StackPanel>("CameraControlsPanel");
-        Canvas2 = this.FindNameScope()?.Find<Canvas>("Canvas2");
-        BottomPanel = this.FindNameScope()?.Find<Panel>("BottomPanel");
-        IsSputnikConnect = this.FindNameScope()?.Find<MaterialIcon>("IsSputnikConnect");
-        IsSputnikNoConnect = this.FindNameScope()?.Find<MaterialIcon>("IsSputnikNoConnect");
-    }
 
     private void CameraButton_OnIsCheckedChanged(object sender, RoutedEventArgs e)
     {

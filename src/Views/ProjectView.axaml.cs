@@ -261,7 +261,7 @@ public partial class ProjectView : UserControl
                 
                 // Every block except a start block starts in Transparency mode. The line handlers
                 // below treat a block without that mode as already part of an algorithm.
-                if (newItem is not StartControl)
+                if (newItem is not Controls.StartControl)
                     newItem.ModeOn(newItem.Transparency);
                 
                 var startControl = newItem as StartControl;
@@ -415,7 +415,7 @@ public partial class ProjectView : UserControl
             var algoritm = new AvaloniaList<BaseCreateControl>();
 
             if (b.RightLineBindings[0].lineBinding is not null) 
-                AddContainsObject(b.RightLineBindings[0].lineBinding.RightItem, algoritm, whileStack);
+                AddAllChild(b.RightLineBindings[0].lineBinding.RightItem, algoritm, whileStack);
             
             var vm = DataContext as ProjectViewModel;
             if (vm is not null)

@@ -35,7 +35,7 @@ public class BindingItem : ReactiveUI.ReactiveObject
     }
 }
 
-public class BaseCreateControl : UserControl
+public partial class BaseCreateControl : UserControl
 {
     public readonly LocalizationService _localizer;
 
@@ -108,11 +108,6 @@ public class BaseCreateControl : UserControl
         Modes.CollectionChanged += ControlModesOnCollectionChanged;
     }
 
-    public void InitializeComponent(bool loadXaml = true)
-    {
-        if (loadXaml)
-            AvaloniaXamlLoader.Load(this);
-    }
 
     public void SetTooltip(string heading, string text)
     {

@@ -4,8 +4,6 @@ using Avalonia.Collections;
 using Avalonia.Controls;
 using Avalonia.Input;
 using Avalonia.Interactivity;
-using EduControl.ViewModels.Drawing;
-using EduControl.Views.Drawing;
 using Point = Avalonia.Point;
 
 namespace EduControl.Views.Controls;

@@ -16,7 +16,7 @@ namespace EduControl.Views.Controls;
 /// LineBinding is a connector between two blocks. It owns the BindingLine and computes its
 /// right-angled route from the two connection points.
 /// </summary>
-public class LineBinding : UserControl {
+public partial class LineBinding : UserControl {
     // pozicio elemente amelyik a NYILbol lép ki
     public BaseCreateControl LeftItem;
     public BindingItem      LeftBindingItem;
@@ -917,9 +917,4 @@ public class LineBinding : UserControl {
         return item.parent.Bounds.TopRight + new Point(0+margin,0-margin);
     }
     
-    public void InitializeComponent(bool loadXaml=true) {
-        if (loadXaml) {
-            AvaloniaXamlLoader.Load(this);
-        }
-    }
 }

@@ -11,7 +11,7 @@ namespace EduControl.Views.Controls;
 /// LineCursor is the dashed line drawn while a link is dragged. It has two points: one at a
 /// connector and one at the pointer.
 /// </summary>
-public class LineCursor : UserControl {
+public partial class LineCursor : UserControl {
     public BaseCreateControl LeftItem;
     public BaseCreateControl RightItem;
     public BindingItem       LeftBindingItem;
@@ -63,7 +63,4 @@ public class LineCursor : UserControl {
         InitializeComponent();
     }
 
-    public void InitializeComponent(bool loadXaml = true) {
-        if (loadXaml) AvaloniaXamlLoader.Load(this);
-    }
 }

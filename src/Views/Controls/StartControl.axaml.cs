@@ -4,11 +4,9 @@ using Avalonia.Media;
 using Avalonia.Rendering.SceneGraph;
 using Avalonia.Threading;
 using EduControl.ViewModels;
-using EduControl.Views.Controls.SystemControls.Loader;
 using Avalonia.Collections;
 using Avalonia.Controls.Shapes;
 using EduControl.Localization;
-using EduControl.Views.BlockViews;
 using Avalonia;
 
 namespace EduControl.Views.Controls;

@@ -7,15 +7,8 @@ using Avalonia.Markup.Xaml;
 
 namespace EduControl.Views.Controls;
 
-public class SunPanelsControl : FunctionControl
+public partial class SunPanelsControl : FunctionControl
 {
-    internal Panel Panel;
-    internal Border ChangeOrientationItem;
-    internal Border DeleteItem;
-    internal Border LeftBindingCreator1;
-    internal Border RightBindingCreator1;
-    internal Border Border;
-    internal TextBlock Capture;
 
     public SunPanelsControl()
     {
@@ -47,23 +40,5 @@ public class SunPanelsControl : FunctionControl
             this.Find<Border>("RightBindingCreator1").HorizontalAlignment = HorizontalAlignment.Center;
             this.Find<Border>("RightBindingCreator1").VerticalAlignment = VerticalAlignment.Bottom;
         }
-    }
-    /// <summary>
-    /// Without a name scope, every field stays null.
-    /// </summary>
-    public void InitializeComponent(bool loadXaml = true)
-    {
-        if (loadXaml)
-        {
-            AvaloniaXamlLoader.Load(this);
-
-        }
-        Panel = this.FindNameScope()?.Find<Panel>("Panel");
-        ChangeOrientationItem = this.FindNameScope()?.Find<Border>("ChangeOrientationItem");
-        DeleteItem = this.FindNameScope()?.Find<Border>("DeleteItem");
-        LeftBindingCreator1 = this.FindNameScope()?.Find<Border>("LeftBindingCreator1");
-        RightBindingCreator1 = this.FindNameScope()?.Find<Border>("RightBindingCreator1");
-        Border = this.FindNameScope()?.Find<Border>("Border");
-        Capture = this.FindNameScope()?.Find<TextBlock>("Capture");
     }
 }

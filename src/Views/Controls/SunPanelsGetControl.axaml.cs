@@ -6,21 +6,12 @@ using Avalonia.Markup.Xaml;
 using Avalonia.Media;
 using Avalonia.Threading;
 using EduControl.Services;
-using EduControl.ViewModels.Rooms;
 using ReactiveUI;
 
 namespace EduControl.Views.Controls;
 
-public class SunPanelsGetControl : SunPanelsControl
+public partial class SunPanelsGetControl : SunPanelsControl
 {
-    internal Panel Panel;
-    internal Border ChangeOrientationItem;
-    internal Border DeleteItem;
-    internal Border LeftBindingCreator1;
-    internal Border RightBindingCreator1;
-    internal Border Border;
-    internal TextBlock SunPanel1;
-    internal TextBlock SunPanel2;
 
     public SunPanelsGetControl()
     {
@@ -85,24 +76,4 @@ public class SunPanelsGetControl : SunPanelsControl
         Border.BorderBrush = Brushes.Black;
     }
 
-    /// <summary>
-    /// Hides the base method with new. If loadXaml is false, the fields resolve from whatever name
-    /// scope exists and may stay null.
-    /// </summary>
-    public new void InitializeComponent(bool loadXaml = true)
-    {
-        if (loadXaml)
-        {
-            AvaloniaXamlLoader.Load(this);
-        }
-
-        Panel = this.FindNameScope()?.Find<Panel>(nameof(Panel));
-        ChangeOrientationItem = this.FindNameScope()?.Find<Border>(nameof(ChangeOrientationItem));
-        DeleteItem = this.FindNameScope()?.Find<Border>(nameof(DeleteItem));
-        LeftBindingCreator1 = this.FindNameScope()?.Find<Border>(nameof(LeftBindingCreator1));
-        RightBindingCreator1 = this.FindNameScope()?.Find<Border>(nameof(RightBindingCreator1));
-        Border = this.FindNameScope()?.Find<Border>(nameof(Border));
-        SunPanel1 = this.FindNameScope()?.Find<TextBlock>(nameof(SunPanel1));
-        SunPanel2 = this.FindNameScope()?.Find<TextBlock>(nameof(SunPanel2));
-    }
 }

@@ -12,7 +12,6 @@ using Avalonia.VisualTree;
 using EduControl.Models;
 using EduControl.Services;
 using EduControl.ViewModels;
-using EduControl.Views.Windows;
 using System.IO.Compression;
 using Avalonia.Data;
 using Avalonia.Markup.Xaml.Converters;

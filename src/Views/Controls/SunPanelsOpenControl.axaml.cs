@@ -4,8 +4,6 @@ using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Avalonia.Media;
 using Avalonia.Threading;
-using EduControl.Controllers;
-using EduControl.DataTypes;
 
 namespace EduControl.Views.Controls
 {

@@ -2,7 +2,6 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Avalonia.Media;
-using EduControl.Model.Function;
 using EduControl.Resourses;
 
 namespace EduControl.Views.Controls;

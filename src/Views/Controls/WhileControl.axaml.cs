@@ -12,18 +12,8 @@ using EduControl.Resourses;
 
 namespace EduControl.Views.Controls
 {
-    public class WhileControl : SystemControl
+    public partial class WhileControl : SystemControl
     {
-        internal Panel Panel;
-        internal Border ChangeOrientationItem;
-        internal Border DeleteItem;
-        internal Border LeftBindingCreator1;
-        internal Border InputWhileBindingCreator;
-        internal Border RightBindingCreator1;
-        internal Rectangle Rectangle;
-        internal TextBlock Left_In;
-        internal TextBlock Right_Out;
-        internal TextBlock Bottom_In;
 
         public WhileControl()
         {
@@ -89,28 +79,5 @@ namespace EduControl.Views.Controls
             Rectangle.Stroke = Brushes.Black;
         }
         
-        /// <summary>
-        /// Each field stays null when no name scope is found, and the mode methods then fail on
-        /// first use.
-        /// </summary>
-        public void InitializeComponent(bool loadXaml = true)
-        {
-            if (loadXaml)
-            {
-                global::Avalonia.Markup.Xaml.AvaloniaXamlLoader.Load(this);
-            }
-
-            /* Assigning fields */
-            Panel = this.FindNameScope()?.Find<Panel>("Panel");
-            ChangeOrientationItem = this.FindNameScope()?.Find<Border>("ChangeOrientationItem");
-            DeleteItem = this.FindNameScope()?.Find<Border>("DeleteItem");
-            LeftBindingCreator1 = this.FindNameScope()?.Find<Border>("LeftBindingCreator1");
-            InputWhileBindingCreator = this.FindNameScope()?.Find<Border>("InputWhileBindingCreator");
-            RightBindingCreator1 = this.FindNameScope()?.Find<Border>("RightBindingCreator1");
-            Rectangle = this.FindNameScope()?.Find<Rectangle>("Rectangle");
-            Left_In = this.FindNameScope()?.Find<TextBlock>("Left_In");
-            Right_Out = this.FindNameScope()?.Find<TextBlock>("Right_Out");
-            Bottom_In = this.FindNameScope()?.Find<TextBlock>("Bottom_In");
-        }
     }
 }
