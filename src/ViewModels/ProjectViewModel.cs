@@ -76,6 +76,9 @@ namespace EduControl.ViewModels {
 
         HttpClient client = new HttpClient();
 
+        // The kit's address; EDUCONTROL_KIT_URL points it elsewhere (a stand-in, a test).
+        string kitUrl = Environment.GetEnvironmentVariable("EDUCONTROL_KIT_URL") ?? "http://192.168.4.1:80/";
+
         Device _curDev = new Device(CurrentState.Disconnect, CurrentCommand.Waiting, 0,0, "",  false, false, false);
 
         AvaloniaList<Photo> selectedPhotos;
@@ -297,7 +300,7 @@ namespace EduControl.ViewModels {
             CommandState state = CommandState.IsFailed;
             try
             {
-                var getResult = await client.GetAsync("http://192.168.4.1:80/setname?name=" + name);
+                var getResult = await client.GetAsync(kitUrl + "setname?name=" + name);
 
                 // As in sendCommand, only 400 and 404 count as failure and every other status
                 // gives IsDone. Exceptions leave IsFailed.
@@ -644,7 +647,7 @@ namespace EduControl.ViewModels {
             Device curDeviceState = null;
             try
             {
-                var getResult = await client.GetAsync("http://192.168.4.1:80/" + command);
+                var getResult = await client.GetAsync(kitUrl + command);
 
                 // Only 400 and 404 count as failure. Any other status, success or not, goes on to
                 // JSON reading, and a body that does not parse ends in the catch and returns null.

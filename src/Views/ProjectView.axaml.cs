@@ -41,6 +41,12 @@ public partial class ProjectView : UserControl
         SpacesPanel.InitSpaces(Slides);
     }
 
+    protected override void OnDataContextChanged(EventArgs e)
+    {
+        base.OnDataContextChanged(e);
+        SetReactions();
+    }
+
     private void Button123_OnClick(object? sender, RoutedEventArgs e)
     {
         var vm = DataContext as ProjectViewModel;
@@ -431,6 +437,8 @@ public partial class ProjectView : UserControl
     /// </summary>
     private void Canvas2_OnPointerExited(object? sender, PointerEventArgs e)
     {
+        // A pressed pointer raises PointerExited on every move; the copy being dragged stays.
+        if (Canvas2.Children.Count > 0 && Canvas2.Children[0] is BaseCreateControl { _isDrag: true }) return;
         Canvas2.Children.Clear();
     }
 
