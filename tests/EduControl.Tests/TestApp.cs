@@ -87,11 +87,29 @@ public static class TestApp
     {
         window.MouseMove(Centre(window, block));
         Dispatcher.UIThread.RunJobs();
-        var point = Centre(window, block.FindControl<Control>(part));
+        Click(window, block.FindControl<Control>(part), button);
+    }
+
+    public static void Click(Window window, Control control, MouseButton button = MouseButton.Left)
+    {
+        AvaloniaHeadlessPlatform.ForceRenderTimerTick();
+        var point = Centre(window, control);
         window.MouseMove(point);
         window.MouseDown(point, button);
         window.MouseUp(point, button);
-        Dispatcher.UIThread.RunJobs();
+        Pump();
+    }
+
+    /// <summary>
+    /// Runs what the program hands to the UI thread from elsewhere (commands, dialogs, redraws).
+    /// </summary>
+    public static void Pump()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            Dispatcher.UIThread.RunJobs();
+        }
     }
 
     public static void Drag(Window window, Point from, Point to, MouseButton button = MouseButton.Left)
