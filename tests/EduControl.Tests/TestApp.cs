@@ -23,6 +23,15 @@ namespace EduControl.Tests;
 
 public static class TestApp
 {
+    public static string KitUrl;
+
+    public static void WaitFor(Func<bool> condition, int seconds)
+    {
+        var until = DateTime.Now.AddSeconds(seconds);
+        while (!condition() && DateTime.Now < until) Pump();
+        Assert.True(condition());
+    }
+
     public static AppBuilder BuildAvaloniaApp()
     {
         // Every open editor keeps a pool thread for its ping loop, as the program does.
@@ -45,7 +54,7 @@ public static class TestApp
         CultureInfo.CurrentUICulture = new CultureInfo("en-US");
         EduControl.Resourses.Resources.Culture = null;
         // No test talks to the kit's real address; the kit tests point this at the stand-in.
-        Environment.SetEnvironmentVariable("EDUCONTROL_KIT_URL", "http://127.0.0.1:9/");
+        Environment.SetEnvironmentVariable("EDUCONTROL_KIT_URL", KitUrl ?? "http://127.0.0.1:9/");
         return dir;
     }
 
