@@ -67,10 +67,8 @@ public class EditorTests
         var timer = Place<TimerControl>(vm, 400, 100);
         var ifElse = Place<IfElseControl>(vm, 700, 100);
 
-        ClickPart(window, start, "RightBindingCreator1");
-        ClickPart(window, timer, "LeftBindingCreator1");
-        ClickPart(window, timer, "RightBindingCreator1");
-        ClickPart(window, ifElse, "LeftBindingCreator1");
+        Link(window, start, "RightBindingCreator1", timer);
+        Link(window, timer, "RightBindingCreator1", ifElse);
 
         Assert.Equal(2, vm.LineBindings.Count);
         Assert.Equal(new BaseCreateControl[] { timer, ifElse }, vm.deviceHandler.algoritms[start]);
@@ -100,8 +98,7 @@ public class EditorTests
         var (window, _, vm, view) = OpenEditor();
         var start = Place<StartControl>(vm, 100, 100);
         var timer = Place<TimerControl>(vm, 400, 100);
-        ClickPart(window, start, "RightBindingCreator1");
-        ClickPart(window, timer, "LeftBindingCreator1");
+        Link(window, start, "RightBindingCreator1", timer);
 
         ClickPart(window, timer, "DeleteItem");
 
@@ -119,12 +116,9 @@ public class EditorTests
         var start = Place<StartControl>(vm, 100, 100);
         var loop = Place<WhileControl>(vm, 400, 100);
         var timer = Place<TimerControl>(vm, 700, 100);
-        ClickPart(window, start, "RightBindingCreator1");
-        ClickPart(window, loop, "LeftBindingCreator1");
-        ClickPart(window, loop, "RightBindingCreator1");
-        ClickPart(window, timer, "LeftBindingCreator1");
-        ClickPart(window, timer, "RightBindingCreator1");
-        ClickPart(window, loop, "InputWhileBindingCreator");
+        Link(window, start, "RightBindingCreator1", loop);
+        Link(window, loop, "RightBindingCreator1", timer);
+        Link(window, timer, "RightBindingCreator1", loop, "InputWhileBindingCreator");
 
         Assert.Equal(new BaseCreateControl[] { loop, timer }, vm.deviceHandler.algoritms[start]);
     }

@@ -56,12 +56,6 @@ sealed class StandIn : IDisposable
 
 public class KitTests
 {
-    private static void Link(Window window, BaseCreateControl from, string output, BaseCreateControl to, string input = "LeftBindingCreator1")
-    {
-        ClickPart(window, from, output);
-        ClickPart(window, to, input);
-    }
-
     /// <summary>
     /// An editor connected to the stand-in with start → sun open → get data → if-else (condition:
     /// sun panels connected?), yes → take photo, no → timer.

@@ -99,6 +99,15 @@ public static class TestApp
         Click(window, block.FindControl<Control>(part), button);
     }
 
+    /// <summary>
+    /// Links an output point of one block to an input point of another, as a user clicks them.
+    /// </summary>
+    public static void Link(Window window, BaseCreateControl from, string output, BaseCreateControl to, string input = "LeftBindingCreator1")
+    {
+        ClickPart(window, from, output);
+        ClickPart(window, to, input);
+    }
+
     public static void Click(Window window, Control control, MouseButton button = MouseButton.Left)
     {
         AvaloniaHeadlessPlatform.ForceRenderTimerTick();
