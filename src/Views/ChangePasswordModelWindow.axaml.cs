@@ -13,7 +13,6 @@ namespace EduControl.Views
 {
     public partial class ChangePasswordModelWindow : ReactiveWindow<ChangePasswordViewModel>
     {
-
         public ChangePasswordModelWindow()
         {
             InitializeComponent();

@@ -9,7 +9,6 @@ namespace EduControl.Views.Controls;
 
 public partial class SunPanelsControl : FunctionControl
 {
-
     public SunPanelsControl()
     {
         InitializeComponent();

@@ -12,7 +12,6 @@ namespace EduControl.Views.Controls;
 
 public partial class SunPanelsGetControl : SunPanelsControl
 {
-
     public SunPanelsGetControl()
     {
         SetTooltip(Localizer.Control_SunPanels_GetData_Name, Localizer.Control_SunPanels_GetData_ToolTip);

@@ -14,7 +14,6 @@ namespace EduControl.Views.Controls
 {
     public partial class WhileControl : SystemControl
     {
-
         public WhileControl()
         {
             SetTooltip(Localizer.Control_While_Name, Localizer.Control_While_ToolTip);
