@@ -59,14 +59,15 @@ namespace EduControl.ViewModels
         public MainWindowViewModel()
         {
             // Any UI culture that begins with "ru" starts in Russian, and every other culture
-            // starts in English. This sets only the flag and label; the localizer keeps its
-            // language until ChangeLanguage is called.
+            // starts in English. The localizer is switched to that language as soon as it is
+            // known, so the texts and the toggle agree from the start.
             if (CultureInfo.CurrentUICulture.Name.StartsWith("ru", StringComparison.OrdinalIgnoreCase))
             {
                 IsEnglish = false;
             }
             else IsEnglish = true;
             _localizer = (LocalizationService)Application.Current.Resources["Localizer"];
+            ChangeLanguage();
             MainPage = new MainPageViewModel(this);
             _contentViewModel = MainPage;
             OpenProjectCommand = ReactiveCommand.Create<Project>(OpenProject);
@@ -112,14 +113,16 @@ namespace EduControl.ViewModels
 
                     var result = await ShowDialog.Handle(vm);
 
-                    // A null result keeps the project open. An empty string returns to the main
-                    // page without saving, and any other name saves first.
+                    // A null result keeps the project open and its ping loop running. An empty
+                    // string returns to the main page without saving, and any other name saves
+                    // first; both stop the ping loop.
                     if (result != null)
                     {
                         var name = result;
                         var pvm = (ContentViewModel as ProjectViewModel);
                         if (pvm != null)
                         {
+                            pvm.stop_ping();
                             if (name != string.Empty) SaveProject(pvm, name);
                         }
 

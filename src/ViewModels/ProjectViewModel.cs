@@ -116,7 +116,8 @@ namespace EduControl.ViewModels {
             deviceHandler = new DeviceHandler();
 
        
-            // Polling starts with the view model and runs until BackToMainPage calls stop_ping.
+            // Polling starts with the view model and runs until CloseProject leaves the editor and
+            // calls stop_ping.
             start_ping();
 
             // Attached to the list created above only. A new list set through SelectedPhotos would
@@ -139,9 +140,6 @@ namespace EduControl.ViewModels {
 
         public void BackToMainPage(Carousel slides)
         {
-            // Stops the ping loop before the project closes. It is started only in the
-            // constructor.
-            stop_ping();
             this.slides = slides;
             vm?.CloseProject.Execute(null);
         }
@@ -489,7 +487,7 @@ namespace EduControl.ViewModels {
         }
 
         //остановка пинга
-        void stop_ping()
+        public void stop_ping()
         {
             cancelTokenSource_Ping?.Cancel();
         }

@@ -106,6 +106,20 @@ public class KitTests
     }
 
     [AvaloniaFact]
+    public void PingLoopGoesOnAfterCancelInTheLeaveDialog()
+    {
+        var kit = new StandIn();
+        var (window, main, vm, view) = OpenEditor();
+        WaitFor(() => vm.deviceHandler.isConnect, 5);
+        var dialog = SaveOpenTests.PressSave(window, view);
+        Click(dialog, (Button)dialog.FindControl<StackPanel>("MainQuestion").Children[2]);
+        Assert.Same(vm, main.ContentViewModel);
+
+        kit.Dispose();
+        WaitFor(() => !vm.deviceHandler.isConnect, 5);
+    }
+
+    [AvaloniaFact]
     public void RunTakesTheYesBranchShowsReadingsAndKeepsFiftyPhotos()
     {
         using var kit = new StandIn();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Avalonia.Controls;
@@ -24,6 +25,8 @@ public class MainPageTests
         File.WriteAllText("projects/alpha.json", "{\"spaces\":[{\"space\":[]}]}");
         File.WriteAllText("projects/beta.json", "{\"spaces\":[{\"space\":[]}]}");
         File.WriteAllText("projects/notes.txt", "");
+        // Neither Russian nor English: the program starts in English, texts and toggle alike.
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 
         var window = new MainWindow { DataContext = new MainWindowViewModel() };
         window.Show();
