@@ -112,7 +112,7 @@ public class KitTests
         var (window, main, vm, view) = OpenEditor();
         WaitFor(() => vm.deviceHandler.isConnect, 5);
         var dialog = SaveOpenTests.PressSave(window, view);
-        Click(dialog, (Button)dialog.FindControl<StackPanel>("MainQuestion").Children[2]);
+        Click(dialog, SaveOpenTests.Answer(dialog, "MainQuestion", 2));
         Assert.Same(vm, main.ContentViewModel);
 
         kit.Dispose();
