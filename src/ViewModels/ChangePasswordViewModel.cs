@@ -41,7 +41,9 @@ namespace EduControl.ViewModels
         
         public bool isPasswordCorrect { get => _isPasswordCorrect; set => this.RaiseAndSetIfChanged(ref _isPasswordCorrect, value); }
 
-        string _password = "password";
+        // The teacher's password is a setting of the machine (EDUCONTROL_TEACHER_PASSWORD), not
+        // of the program. Without it, no password opens the dialog.
+        string _password = Environment.GetEnvironmentVariable("EDUCONTROL_TEACHER_PASSWORD");
 
         public string Password { get => _Password; set => this.RaiseAndSetIfChanged(ref _Password, value); }
         private string _Password;
@@ -64,7 +66,7 @@ namespace EduControl.ViewModels
         {
             // A wrong password leaves isPasswordCorrect unchanged, and this method never sets it
             // back to false.
-            if(Password == _password) { isPasswordCorrect = true; }
+            if(!string.IsNullOrEmpty(_password) && Password == _password) { isPasswordCorrect = true; }
         }
     }
 }

@@ -288,10 +288,10 @@ namespace EduControl.ViewModels {
         }
       
 
-        public void ChangeWifiName(string name)
+        public async void ChangeWifiName(string name)
         {
-            // Not awaited, and the CommandState is discarded.
-            DoChangeWifiName(name);
+            // A rename the kit did not take (no answer, 400 or 404) is shown as no connection.
+            if (await DoChangeWifiName(name) != CommandState.IsDone) ShowMessage(vm.Localizer.Message_NoConnection);
         }
         private async Task<CommandState> DoChangeWifiName(string name)
         {
@@ -549,11 +549,11 @@ namespace EduControl.ViewModels {
                 string timeNow = time.Year.ToString() + "_" + time.Month.ToString() + "_" + time.Day.ToString() + "_" + time.Hour.ToString() + "_" + time.Minute.ToString() + "_" + time.Second.ToString();
                 try
                 {
-                    var frameSizeRes = await client.GetAsync("http://" + ip + "/control?var=framesize&val=9");
+                    using var frameSizeRes = await client.GetAsync("http://" + ip + "/control?var=framesize&val=9");
                     Thread.Sleep(100);
                     string url = "http://" + ip + "/capture?_cb=711026882506";
                     string path = "photo/image_" + timeNow + ".png";
-                    Stream streamGot = await client.GetStreamAsync(url);
+                    using Stream streamGot = await client.GetStreamAsync(url);
                     rotateAndSavePhoto(streamGot, path);
                 }
                 catch
@@ -575,8 +575,9 @@ namespace EduControl.ViewModels {
         //конвертация и сохранение фоточки
         public void rotateAndSavePhoto(Stream stream, string path)
         {
-            var originalBitmap = SKBitmap.FromImage(SKImage.FromEncodedData(stream));
-            var rotateBitmap = Rotate(originalBitmap, 270);
+            using var image = SKImage.FromEncodedData(stream);
+            using var originalBitmap = SKBitmap.FromImage(image);
+            using var rotateBitmap = Rotate(originalBitmap, 270);
             using (var data = rotateBitmap.Encode(SKEncodedImageFormat.Png, 100))
             using (var s = System.IO.File.OpenWrite(path))
                 data.SaveTo(s);
@@ -943,6 +944,8 @@ namespace EduControl.ViewModels {
                     if (curDev.currentState == CurrentState.CommandIsDone)
                     {
                         state = CommandState.IsDone;
+                        // The readings are those of the completed state, not of the command's reply.
+                        curDevState = curDev;
                       var  control = currentControl as SunPanelsGetControl;
                         if (control != null)
                         {

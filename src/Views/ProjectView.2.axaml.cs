@@ -59,7 +59,7 @@ public partial class ProjectView : UserControl
             {
                 // Walk backwards so that removing a child does not shift the indexes still to be
                 // checked.
-                for (var i = (Slides.SelectedItem as Space).Children.Count - 1; i >= 0; i--)
+                for (var i = ((Slides.SelectedItem as Space)?.Children.Count ?? 0) - 1; i >= 0; i--)
                 {
                     if ((Slides.SelectedItem as Space).Children[i].Name == "cursorLine")
                     {

@@ -112,7 +112,7 @@ public partial class ProjectView : UserControl
                     {
                         string typeName = el.type;
                         Type type = Type.GetType(typeName);
-                        if (type is not null && !typeof(BaseCreateControl).IsAssignableFrom(type)) continue;
+                        if (type is null || !typeof(BaseCreateControl).IsAssignableFrom(type)) continue;
                         BaseCreateControl createControl = (Control)Activator.CreateInstance(type) as BaseCreateControl;
                         if (createControl is not null)
                         {

@@ -140,6 +140,11 @@ public class EditorTests
         Assert.False(edge.isModeEnable(edge.Allocation));
         Assert.DoesNotContain(CurrentSpace(view).Children, c => c is Views.Controls.LineControls.AllocationControl);
 
+        // Dragging one selected block moves them all, and each keeps its own new position.
+        Drag(window, Centre(window, inside), Centre(window, inside) - new Point(0, 100));
+        Assert.Equal(new[] { new Point(300, 200), new Point(500, 200) }, new[] { inside.Bounds.Position, touched.Bounds.Position });
+        Assert.Equal(new[] { inside.Bounds.Position, touched.Bounds.Position }, new[] { inside.Coordinate, touched.Coordinate });
+
         view.FindControl<Button>("ClearButton").Focus();
         window.KeyPress(Key.Delete, RawInputModifiers.None, PhysicalKey.Delete, null);
         Assert.Equal(new BaseCreateControl[] { edge, outside }, vm.UserItems);

@@ -124,6 +124,12 @@ public class KitTests
     {
         using var kit = new StandIn();
         var (window, vm, start, get) = Mission();
+        var doneReadings = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        vm.PropertyChanged += (_, e) =>
+        {
+            var state = vm.curDev;
+            if (e.PropertyName == "curDev" && state.currentState == CurrentState.CommandIsDone) doneReadings.Enqueue(state.sunA + " " + state.sunB);
+        };
         Directory.CreateDirectory("photo");
         for (int i = 0; i < 50; i++) File.WriteAllText($"photo/image_2000_{i:D2}.png", "");
 
@@ -132,6 +138,8 @@ public class KitTests
         Assert.Contains("camera/takePhoto: done", kit.Output);
         Assert.DoesNotContain("timer/wait", kit.Output);
         Assert.Matches("^[1-9][0-9]*$", get.FindControl<TextBlock>("SunPanel1").Text + get.FindControl<TextBlock>("SunPanel2").Text);
+        // The readings shown are those of the state that reported the measurement done.
+        Assert.Contains(get.FindControl<TextBlock>("SunPanel1").Text + " " + get.FindControl<TextBlock>("SunPanel2").Text, doneReadings);
         WaitFor(() => !File.Exists("photo/image_2000_00.png") && Directory.GetFiles("photo").Length == 50, 10);
         var taken = SKBitmap.Decode(Directory.GetFiles("photo").Max());
         Assert.Equal((120, 160), (taken.Width, taken.Height));
@@ -236,15 +244,16 @@ public class KitTests
     {
         using var kit = new StandIn();
         var (window, _, vm, view) = OpenEditor();
+        Environment.SetEnvironmentVariable("EDUCONTROL_TEACHER_PASSWORD", "Teacher-42");
         WaitFor(() => vm.deviceHandler.isConnect, 5);
         Click(window, view.FindControl<Control>("IsSputnikConnect"));
         var dialog = Assert.IsType<ChangePasswordModelWindow>(Assert.Single(window.OwnedWindows));
         var model = (ChangePasswordViewModel)dialog.DataContext;
 
-        model.Password = "guess";
+        model.Password = "password";
         Click(dialog, dialog.FindControl<Button>("EnterPassword"));
         Assert.False(dialog.FindControl<StackPanel>("ChangePassword").IsVisible);
-        model.Password = "password";
+        model.Password = "Teacher-42";
         Click(dialog, dialog.FindControl<Button>("EnterPassword"));
         Assert.True(dialog.FindControl<StackPanel>("ChangePassword").IsVisible);
 
@@ -258,7 +267,10 @@ public class KitTests
     public void AccessPointNameRules()
     {
         NewWorkFolder();
+        Environment.SetEnvironmentVariable("EDUCONTROL_TEACHER_PASSWORD", null);
         var model = new ChangePasswordViewModel();
+        model.EnterPassword.Execute().Subscribe();     // no password set: nothing opens the dialog
+        Assert.False(model.isPasswordCorrect);
         model.WifiName = "MySat";                      // no kit prefix: kept as it was
         Assert.Equal("Zentenex", model.WifiName);
         model.WifiName = "ZentenexСпутник";             // Cyrillic

@@ -286,6 +286,7 @@ public partial class BaseCreateControl : UserControl
         // position is the pointer's window position minus the grab offset.
         if ((sender as Control)!.Parent?.Name == "Canvas2")
         {
+            _isDrag = false;
             if (sender is BaseCreateControl control && DataContext is ProjectViewModel vm)
             {
                 vm.coordNewItem = e.GetPosition(null);
@@ -366,12 +367,10 @@ public partial class BaseCreateControl : UserControl
                         Canvas.SetLeft(item, item.Bounds.X + deltaX);
                         Canvas.SetTop(item, item.Bounds.Y + deltaY);
 
-                        if (item is BaseCreateControl)
+                        if (item is BaseCreateControl block)
                         {
-                            // This is written for each selected block in turn, so it ends up
-                            // holding the position of the last block in the list, not necessarily
-                            // this one.
-                            Coordinate = new Point(item.Bounds.X + deltaX, item.Bounds.Y + deltaY);
+                            // Each selected block keeps its own new position.
+                            block.Coordinate = new Point(item.Bounds.X + deltaX, item.Bounds.Y + deltaY);
                         }
                     }
 
