@@ -267,7 +267,6 @@ public class KitTests
     public void AccessPointNameRules()
     {
         NewWorkFolder();
-        Environment.SetEnvironmentVariable("EDUCONTROL_TEACHER_PASSWORD", null);
         var model = new ChangePasswordViewModel();
         model.EnterPassword.Execute().Subscribe();     // no password set: nothing opens the dialog
         Assert.False(model.isPasswordCorrect);

@@ -53,8 +53,10 @@ public static class TestApp
         Environment.CurrentDirectory = dir;
         CultureInfo.CurrentUICulture = new CultureInfo("en-US");
         EduControl.Resourses.Resources.Culture = null;
-        // No test talks to the kit's real address; the kit tests point this at the stand-in.
+        // No test talks to the kit's real address; the kit tests point this at the stand-in. No
+        // teacher's password is set unless a test sets one.
         Environment.SetEnvironmentVariable("EDUCONTROL_KIT_URL", KitUrl ?? "http://127.0.0.1:9/");
+        Environment.SetEnvironmentVariable("EDUCONTROL_TEACHER_PASSWORD", null);
         return dir;
     }
 
